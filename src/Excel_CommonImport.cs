@@ -199,6 +199,7 @@ namespace Valreno.Assets.Client.Tools
             // openFileDialog1
             // 
             this.openFileDialog1.FileName = "openFileDialog1";
+            this.openFileDialog1.Filter = "Excel文件|*.xls";
             // 
             // panel_Top
             // 
@@ -619,11 +620,12 @@ namespace Valreno.Assets.Client.Tools
             //基本的Excel程序退出及组件内存释放动作，任何进程在完成excel.exe的基本操作后必须执行，以下两条语句顺序不能颠倒，颠倒会导致excel.exe这个进程句柄不释放
             CloseExcel();
             // Quit runs after CloseExcel so every workbook is closed before the Excel application
-            // exits. ReleaseComObject then drops the interop reference to the application. The
+            // exits. ReleaseComObject then drops the interop reference to a COM application. The
             // form's own comment says that if these steps run in the other order, the excel.exe
             // process handle is not released.
             m_xlsApp.Quit();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_xlsApp);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(m_xlsApp))
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_xlsApp);
 
             base.OnClosing(e);
         }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Data;
-using Excel=Microsoft.Office.Interop.Excel;
 using Valreno.Assets.Client.Common;
 using Valreno.Client.Sys.Common;
 
@@ -26,7 +25,7 @@ namespace Valreno.Assets.Client.Tools
                 // A protected sheet rejects writes, so protection is lifted before filling; the
                 // same password is applied again when the file is saved.
                 if (IsLocked)
-                    (myExcel.ActiveWorkbook.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet).Unprotect("123");//设置为未保护状态，文件才能读写
+                    (myExcel.ActiveWorkbook.ActiveSheet as Excel.Worksheet).Unprotect("123");//设置为未保护状态，文件才能读写
                 
             }
             // Rollover runs before any cell is written, so when rownow plus this batch's row count
@@ -294,7 +293,7 @@ namespace Valreno.Assets.Client.Tools
 
                     string SaveFileName =Get_FileName( FileName); 
                     if (IsLocked)
-                        (myExcel.ActiveWorkbook.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet).Protect("123", Missing.Value, Missing.Value, Missing.Value, Missing.Value); //设置为保护状态 
+                        (myExcel.ActiveWorkbook.ActiveSheet as Excel.Worksheet).Protect("123", Missing.Value, Missing.Value, Missing.Value, Missing.Value); //设置为保护状态 
                     myExcel.ActiveWorkbook.SaveAs(SaveFileName, Excel.XlFileFormat.xlWorkbookNormal, null,
                                                     null, false, false,
                                                     Excel.XlSaveAsAccessMode.xlNoChange,
@@ -459,7 +458,7 @@ namespace Valreno.Assets.Client.Tools
                 // xlWorkbookNormal gives the legacy .xls format to match the extension from
                 // Get_FileName.
                 if(IsLocked)
-                    (myExcel.ActiveWorkbook.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet).Protect("123", Missing.Value, Missing.Value, Missing.Value, Missing.Value) ; //设置为保护状态 
+                    (myExcel.ActiveWorkbook.ActiveSheet as Excel.Worksheet).Protect("123", Missing.Value, Missing.Value, Missing.Value, Missing.Value) ; //设置为保护状态 
                 myExcel.ActiveWorkbook.SaveAs( Get_FileName(FileName), Excel.XlFileFormat.xlWorkbookNormal, null,
                                                 null, false, false,
                                                 Excel.XlSaveAsAccessMode.xlNoChange,

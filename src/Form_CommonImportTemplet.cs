@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Threading;
-using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 
@@ -222,6 +221,14 @@ namespace Valreno.Assets.Client.Tools
             }
             if (comboBox_OpType.Items.Count > 0)
                 comboBox_OpType.SelectedIndex = 0;
+        }
+        //创建文档并初始化界面
+        void InitForm_Do()
+        {
+            axFramerControl1.CreateNew("Excel.Sheet");
+            m_sheet = (axFramerControl1.ActiveDocument as Excel.Workbook).ActiveSheet as Excel.Worksheet;
+            m_sheet.Change += new Excel.DocEvents_ChangeEventHandler(m_sheet_Change);
+            InitForm();
         }
         void Init_Excel_Do()
         {
