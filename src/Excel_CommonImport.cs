@@ -438,6 +438,7 @@ namespace Valreno.Assets.Client.Tools
                     {
                         MessageBox.Show("导入内容错误！\n第２行的英文字段名太长！\n（注：不能超过254个英文字符）\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         ds.Clear();
+                        fieldName.Clear();
                         return;
                     }
 
@@ -446,6 +447,7 @@ namespace Valreno.Assets.Client.Tools
                     {
                         MessageBox.Show("导入内容错误！\n第２行的英文字段名有重复！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         ds.Clear();
+                        fieldName.Clear();
                         return;
                     }
 
@@ -468,6 +470,7 @@ namespace Valreno.Assets.Client.Tools
                 {
                     MessageBox.Show("导入内容错误！\n第１行的中文字段与第２行的英文字段数量不等！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
+                    fieldName.Clear();
                     return;
                 }
 

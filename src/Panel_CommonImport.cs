@@ -172,6 +172,7 @@ namespace Valreno.Assets.Client.Tools
                     {
                         MessageBox.Show("导入内容错误！\n第２行的英文字段名太长！\n（注：不能超过254个英文字符）\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         ds.Clear();
+                        fieldName.Clear();
                         return;
                     }
                     // Duplicate field names are refused here because each one becomes a DataColumn
@@ -181,6 +182,7 @@ namespace Valreno.Assets.Client.Tools
                     {
                         MessageBox.Show("导入内容错误！\n第２行的英文字段名有重复！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         ds.Clear();
+                        fieldName.Clear();
                         return;
                     }
                     ++i2RowNum;
@@ -199,6 +201,7 @@ namespace Valreno.Assets.Client.Tools
                 {
                     MessageBox.Show("导入内容错误！\n第１行的中文字段与第２行的英文字段数量不等！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
+                    fieldName.Clear();
                     return;
                 }
 
