@@ -55,7 +55,7 @@ namespace Valreno.Assets.Client.Tools.Tests
             });
         }
 
-        private static (Form, Panel_CommonImport) ShowPanel()
+        internal static (Form, Panel_CommonImport) ShowPanel()
         {
             Form host = new Form();
             Panel_CommonImport panel = new Panel_CommonImport();

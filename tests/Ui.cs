@@ -36,7 +36,10 @@ namespace Valreno.Assets.Client.Tools.Tests
 
         public static T Get<T>(object owner, string field)
         {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
+                type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         public static void Click(object owner, string button)
@@ -109,7 +112,8 @@ namespace Valreno.Assets.Client.Tools.Tests
     /// <summary>
     /// Answers the dialogs that open while it lives: each message box is recorded and closed with the
     /// result reply gives for its text (OK without a reply); any other new window but a WaitingForm is
-    /// handed to onForm on each tick until onForm returns true.
+    /// handed to onForm until onForm returns true. onForm runs outside the timer's tick, since a timer
+    /// does not tick again while its own tick waits on a dialog.
     /// </summary>
     sealed class Dialogs : IDisposable
     {
@@ -145,8 +149,14 @@ namespace Valreno.Assets.Client.Tools.Tests
                     Messages.Add(message);
                     form.DialogResult = m_reply == null ? DialogResult.OK : m_reply(message);
                 }
-                else if (m_onForm == null || !m_onForm(form))
+                else if (m_onForm == null)
                     m_done.Remove(form);
+                else
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        if (!m_onForm(form))
+                            m_done.Remove(form);
+                    }));
             }
         }
 
