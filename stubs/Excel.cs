@@ -273,6 +273,9 @@ namespace Excel
     {
         private readonly Worksheet m_sheet;
         private readonly RangeCount m_count;
+        private Font m_font;
+        private Borders m_borders;
+        private Interior m_interior;
 
         internal Range(Worksheet sheet, int row1, int column1, int row2, int column2, RangeCount count)
         {
@@ -282,9 +285,6 @@ namespace Excel
             Row2 = row2;
             Column2 = column2;
             m_count = count;
-            Font = new Font();
-            Borders = new Borders();
-            Interior = new Interior();
         }
 
         internal int Row1 { get; private set; }
@@ -357,9 +357,9 @@ namespace Excel
         public object NumberFormatLocal { get; set; }
         public object HorizontalAlignment { get; set; }
         public object WrapText { get; set; }
-        public Font Font { get; private set; }
-        public Borders Borders { get; private set; }
-        public Interior Interior { get; private set; }
+        public Font Font { get { return m_font ?? (m_font = new Font()); } }
+        public Borders Borders { get { return m_borders ?? (m_borders = new Borders()); } }
+        public Interior Interior { get { return m_interior ?? (m_interior = new Interior()); } }
 
         /// <summary>Clears values, merged cells and cell formats (cells go back to locked) in the range.</summary>
         public void Clear()
