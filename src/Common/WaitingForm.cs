@@ -68,7 +68,8 @@ namespace Valreno.Client.Sys.Common
             }
             finally
             {
-                Close();
+                // Ends the modal loop; Close() from here left the form open under Mono after a nested message box
+                DialogResult = DialogResult.OK;
             }
         }
     }
