@@ -67,7 +67,7 @@ namespace Valreno.Assets.Client.Tools.Tests
         }
 
         [Fact]
-        public void PanelImportsTheSheatAndShowsItsFormat()
+        public void PanelImportsTheSheetAndShowsItsFormat()
         {
             Ui.Run(() =>
             {
