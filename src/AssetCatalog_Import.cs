@@ -76,6 +76,8 @@ namespace Valreno.Assets.Client.Tools
                 // Worksheets is 1-based in Excel Interop, so index 1 is the first sheet, the only
                 // one the import reads.
                 xst = xb.Worksheets[1] as Excel.Worksheet;
+                // A new import replaces the rows of the one before.
+                ds.Clear();
 
                 // Row 1 is the title row and is never read.
                 int ir0 = 2;    //第二行开始
@@ -438,6 +440,7 @@ namespace Valreno.Assets.Client.Tools
                 WaitingForm aForm = new WaitingForm(aDele);
                 aForm.TipText = "正在提取资产目录数据，请耐心等待......";
                 aForm.ShowDialog();
+                aForm.Dispose();
 
                 // The key and parent fields must name the upper-cased ID columns so the tree can
                 // build the class, item, sub-item, section and point hierarchy.
@@ -496,6 +499,7 @@ namespace Valreno.Assets.Client.Tools
                     WaitingForm aForm = new WaitingForm(aDele);
                     aForm.TipText = "正在保存资产目录数据，请耐心等待......";
                     aForm.ShowDialog();
+                    aForm.Dispose();
                 }
                 else
                     MessageBox.Show("请先导入资产目录数据！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -524,6 +528,7 @@ namespace Valreno.Assets.Client.Tools
                     WaitingForm aForm = new WaitingForm(aDele);
                     aForm.TipText = "正在保存资产目录数据，请耐心等待......";
                     aForm.ShowDialog();
+                    aForm.Dispose();
                 }
                 else
                     MessageBox.Show("请先导入资产目录数据！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -563,7 +563,8 @@ namespace Valreno.Assets.Client.Tools
             {
                 MessageBox.Show("导入数据时发生错误!\n" + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 fieldName.Clear();
-                ds.Clear();
+                if (ds != null)
+                    ds.Clear();
             }
             finally
             {
@@ -672,6 +673,7 @@ namespace Valreno.Assets.Client.Tools
                     fieldChinaName.Clear();
                 }
             }
+            imp.Dispose();
 
             Set_GridView();
         }
@@ -702,6 +704,7 @@ namespace Valreno.Assets.Client.Tools
                 WaitingForm form = new WaitingForm(work);
                 form.TipText = "正在提取资产目录数据，请耐心等待......";
                 form.ShowDialog();
+                form.Dispose();
 
                 // Runs after the waiting dialog closes, back on the UI thread, and rebinds the
                 // grid to whatever ImportExcel left in ds.

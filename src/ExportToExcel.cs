@@ -15,10 +15,11 @@ namespace Valreno.Assets.Client.Tools
         {
             if (myExcel == null)
                 myExcel = new Excel.ApplicationClass();
-            // A workbook-less application is replaced rather than reused, so the sheet always
-            // comes from a freshly started instance.
+            // A workbook-less application is quit and replaced rather than reused, so the sheet
+            // always comes from a freshly started instance.
             if(myExcel.Workbooks == null || myExcel.Workbooks.Count == 0)
             {
+                myExcel.Quit();
                 myExcel = new Excel.ApplicationClass();
                 myExcel.Application.Workbooks.Add(true);
                 myExcel.Visible = false;
@@ -147,7 +148,7 @@ namespace Valreno.Assets.Client.Tools
                         else
                                 if (Columns[i].DataType.ToString().ToLower().Contains("int"))
                                 {
-                                    int[,] rdbvalue = new int[ds.Tables[0].Rows.Count, 1];
+                                    long[,] rdbvalue = new long[ds.Tables[0].Rows.Count, 1];
                                     int rowindex = 0;
                                     foreach (DataRowView drv in ds.Tables[0].DefaultView)
                                     {
@@ -157,10 +158,9 @@ namespace Valreno.Assets.Client.Tools
                                         else
                                             try
                                             {
-                                                // Convert.ToInt32 throws on fractional text such as
-                                                // "3.5" and on values beyond Int32, so long or
-                                                // decimal data routed here fails the export.
-                                                rdbvalue[rowindex, 0] = Convert.ToInt32(dr[Columns[i].DataFiledName].ToString());
+                                                // Convert.ToInt64 throws on fractional text such as
+                                                // "3.5", so decimal data routed here fails the export.
+                                                rdbvalue[rowindex, 0] = Convert.ToInt64(dr[Columns[i].DataFiledName].ToString());
                                             }
                                             catch
                                             {
@@ -234,8 +234,9 @@ namespace Valreno.Assets.Client.Tools
             {
                 // The check is inclusive and counts the header row through rownow, so each saved
                 // file holds fewer than MaxRowCount lines. A single batch of MaxRowCount rows or
-                // more still triggers a save, but is then written in full into the new file.
-                if (rownow + ds.Tables[0].Rows.Count >= MaxRowCount)
+                // more is written in full: into a new file after a save, or into the current one
+                // while that is still fresh (rownow 1), which is never saved empty.
+                if (rownow > 1 && rownow + ds.Tables[0].Rows.Count >= MaxRowCount)
                 {
                     Excel.Range range = myExcel.get_Range(myExcel.Cells[1, 1],
                                       myExcel.Cells[1, Columns.Count]);
@@ -335,6 +336,7 @@ namespace Valreno.Assets.Client.Tools
                     myExcel = new Excel.ApplicationClass();
                 if(myExcel.Workbooks == null || myExcel.Workbooks.Count == 0)
                 {
+                    myExcel.Quit();
                     myExcel = new Excel.ApplicationClass();
                     if(myExcel == null)
                     {
@@ -386,9 +388,10 @@ namespace Valreno.Assets.Client.Tools
             }
             finally
             {
-                // The finally block quits Excel even on success but leaves myExcel set. The next
-                // call still sees the old object, whose Workbooks access may then throw.
+                // The finally block quits Excel even on success and drops it, so the next call
+                // starts a new instance.
                 myExcel.Quit();
+                myExcel = null;
                 GC.Collect();
             }
         }

@@ -307,9 +307,9 @@ namespace Valreno.Assets.Client.Tools
                 range1.EntireColumn.AutoFit();
                 //边框
                 range1 = m_sheet.get_Range("A1", CommonFunction.ToString(ds_Fields.Tables[0].Rows.Count) + m_sheet.Rows.Count.ToString());
-                Excel.Border border1 = range1.Borders[Excel.XlBordersIndex.xlDiagonalDown];
+                Excel.Border border1 = range1.Borders[Excel.XlBordersIndex.xlInsideHorizontal];
                 border1.Weight = 2;
-                border1 = range1.Borders[Excel.XlBordersIndex.xlDiagonalUp];
+                border1 = range1.Borders[Excel.XlBordersIndex.xlInsideVertical];
                 border1.Weight = 2;
                 border1 = range1.Borders[Excel.XlBordersIndex.xlEdgeBottom];
                 border1.Weight = 2;

@@ -285,7 +285,8 @@ namespace Valreno.Assets.Client.Tools
                 // Set_GridView shows no columns.
                 MessageBox.Show("导入数据时发生错误!\n" + exp.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 fieldName.Clear();
-                ds.Clear();
+                if (ds != null)
+                    ds.Clear();
             }
             finally
             {
@@ -390,6 +391,7 @@ namespace Valreno.Assets.Client.Tools
                     fieldChinaName.Clear();
                 }
             }
+            form.Dispose();
 
             Set_GridView();
         }
@@ -427,6 +429,7 @@ namespace Valreno.Assets.Client.Tools
                 WaitingForm frmWait = new WaitingForm(work);
                 frmWait.TipText = "正在提取数据，请耐心等待......";
                 frmWait.ShowDialog();
+                frmWait.Dispose();
 
                 Set_GridView();
             }

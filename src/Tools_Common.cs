@@ -251,7 +251,8 @@ namespace Valreno.Assets.Client.Tools
                     // Export_ExcelMaxRow through the branch that does not split. The split branch
                     // saves and resets by itself. This call saves, moves to the next index and
                     // writes no data. The pending rows wait for the next call.
-                    if (Export_CurPageTotalRecord_ProjectNewView_Asset >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_ProjectNewView_Asset >= Export_ExcelMaxRow && Export_DataSet_ProjectNewView_Asset.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_ProjectNewView_Asset.ActiveWorkbook.SaveAs(Export_FileName_ProjectNewView_Asset +
                             Export_FileIndex_ProjectNewView_Asset.ToString() + ".xls",
@@ -566,7 +567,8 @@ namespace Valreno.Assets.Client.Tools
                     // This is reached only when the previous call filled the sheet exactly through
                     // the branch that does not split. The sheet is saved, the index advances, and
                     // the pending rows wait for the next call.
-                    if (Export_CurPageTotalRecord_ProjectNewView_Card >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_ProjectNewView_Card >= Export_ExcelMaxRow && Export_DataSet_ProjectNewView_Card.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_ProjectNewView_Card.ActiveWorkbook.SaveAs(Export_FileName_ProjectNewView_Card +
                             Export_FileIndex_ProjectNewView_Card.ToString() + ".xls",
@@ -837,7 +839,8 @@ namespace Valreno.Assets.Client.Tools
                     // This is reached after a call that filled the sheet exactly without
                     // splitting. The call saves, advances the index and returns without writing
                     // data.
-                    if (Export_CurPageTotalRecord_AccountBoth_Asset >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_AccountBoth_Asset >= Export_ExcelMaxRow && Export_DataSet_AccountBoth_Asset.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_AccountBoth_Asset.ActiveWorkbook.SaveAs(Export_FileName_AccountBoth_Asset +
                             Export_FileIndex_AccountBoth_Asset.ToString() + ".xls",
@@ -1108,7 +1111,8 @@ namespace Valreno.Assets.Client.Tools
                     #region 当前表格超出限制范围换工作薄
                     // This runs only after a sheet was filled exactly by the branch that does not
                     // split. The call saves and advances, and no rows are written in it.
-                    if (Export_CurPageTotalRecord_AccountBoth_Card >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_AccountBoth_Card >= Export_ExcelMaxRow && Export_DataSet_AccountBoth_Card.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_AccountBoth_Card.ActiveWorkbook.SaveAs(Export_FileName_AccountBoth_Card +
                             Export_FileIndex_AccountBoth_Card.ToString() + ".xls",
@@ -1376,7 +1380,8 @@ namespace Valreno.Assets.Client.Tools
                     #region 当前表格超出限制范围换工作薄
                     // Only a sheet that was filled exactly by the branch that does not split gets
                     // here. The call saves and moves to the next index.
-                    if (Export_CurPageTotalRecord_Account_Asset >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_Account_Asset >= Export_ExcelMaxRow && Export_DataSet_Account_Asset.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_Account_Asset.ActiveWorkbook.SaveAs(Export_FileName_Account_Asset +
                             Export_FileIndex_Account_Asset.ToString() + ".xls",
@@ -1642,7 +1647,8 @@ namespace Valreno.Assets.Client.Tools
                     #region 当前表格超出限制范围换工作薄
                     // This handles a sheet that was filled exactly by the previous call. The call
                     // saves and advances, and writing continues on the next call.
-                    if (Export_CurPageTotalRecord_Account_Card >= Export_ExcelMaxRow)
+                    // It waits for pending rows, so an exactly full last sheet is saved by the End branch.
+                    if (Export_CurPageTotalRecord_Account_Card >= Export_ExcelMaxRow && Export_DataSet_Account_Card.Tables[0].Select("IsWriteExcel is null or IsWriteExcel=''").Length > 0)
                     {
                         Export_Excel_Account_Card.ActiveWorkbook.SaveAs(Export_FileName_Account_Card +
                             Export_FileIndex_Account_Card.ToString() + ".xls",

@@ -26,10 +26,11 @@ namespace Excel
     public class _Application
     {
         private readonly Workbooks m_workbooks = new Workbooks();
+        private bool m_quit;
 
         public Application Application { get { return (Application)this; } }
-        public Workbooks Workbooks { get { return m_workbooks; } }
-        public Workbook ActiveWorkbook { get { return m_workbooks.Active; } }
+        public Workbooks Workbooks { get { Running(); return m_workbooks; } }
+        public Workbook ActiveWorkbook { get { Running(); return m_workbooks.Active; } }
         public bool Visible { get; set; }
         public Range Cells { get { return ActiveSheet.Cells; } }
         public Range Rows { get { return ActiveSheet.Rows; } }
@@ -41,8 +42,17 @@ namespace Excel
 
         public void Quit()
         {
+            Running();
             foreach (Workbook book in m_workbooks)
                 book.Close();
+            m_quit = true;
+        }
+
+        // Once quit, the application is gone: a call on it fails, as one on a disconnected COM object does.
+        private void Running()
+        {
+            if (m_quit)
+                throw new InvalidOperationException("The Excel application has quit.");
         }
 
         private Worksheet ActiveSheet { get { return (Worksheet)ActiveWorkbook.ActiveSheet; } }

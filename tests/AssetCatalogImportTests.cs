@@ -63,6 +63,7 @@ namespace Valreno.Assets.Client.Tools.Tests
                 AssetCatalog_Import form = Open();
 
                 Assert.Empty(Import(form, path));
+                Assert.Empty(Import(form, path));
                 TreeList tree = Ui.Get<TreeList>(form, "treeList_AssetCatalog");
                 Assert.Equal(2, tree.Nodes.Count);
                 TreeNode point = tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes[0];

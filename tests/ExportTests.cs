@@ -21,7 +21,7 @@ namespace Valreno.Assets.Client.Tools.Tests
         private static readonly List<SunwaysDataCol> NumericColumns = new List<SunwaysDataCol>
         {
             new SunwaysDataCol("Code", "编号", typeof(string), true),
-            new SunwaysDataCol("Qty", "数量", typeof(int), false),
+            new SunwaysDataCol("Qty", "数量", typeof(long), false),
             new SunwaysDataCol("Price", "单价", typeof(decimal), false)
         };
 
@@ -78,8 +78,8 @@ namespace Valreno.Assets.Client.Tools.Tests
                 string error = null;
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    Assert.True(export.InitData(Batch(new[] { "A", "", "2", "1.5" }, new[] { "B", "", "", "" })));
-                    Assert.True(export.InitData(Batch(new[] { "C", "", "7", "3" })));
+                    Assert.True(export.InitData(Batch(new[] { "A", "", "2", "1.5" }, new[] { "B", "", "", "" }, new[] { "C", "", "5000000000", "3" })));
+                    Assert.True(export.InitData(Batch(new[] { "D", "", "7", "3" })));
                     export.SaveToExcel(ref error);
                     Assert.Empty(dialogs.Messages);
                 }
@@ -88,11 +88,12 @@ namespace Valreno.Assets.Client.Tools.Tests
                 Assert.Equal(new[] { "编号", "数量", "单价" }, Line(first, 1, 3));
                 Assert.Equal(new[] { "A", "2", "1.5" }, Line(first, 2, 3));
                 Assert.Equal(new[] { "B", "0", "0" }, Line(first, 3, 3));
+                Assert.Equal(new[] { "C", "5000000000", "3" }, Line(first, 4, 3));
                 Assert.Equal(CellType.Numeric, first.GetRow(1).GetCell(1).CellType);
-                Assert.Null(first.GetRow(3));
+                Assert.Null(first.GetRow(4));
                 ISheet next = Ui.ReadSheet(Path.Combine(Path.GetDirectoryName(path), "num_1.xls"));
                 Assert.Equal(new[] { "编号", "数量", "单价" }, Line(next, 1, 3));
-                Assert.Equal(new[] { "C", "7", "3" }, Line(next, 2, 3));
+                Assert.Equal(new[] { "D", "7", "3" }, Line(next, 2, 3));
             });
         }
 
@@ -120,9 +121,12 @@ namespace Valreno.Assets.Client.Tools.Tests
         {
             string path = Path.Combine(Ui.NewFolder(), "line.xls");
             string error = null;
+            ExportToExcel export = new ExportToExcel();
 
-            Assert.True(new ExportToExcel().ExportStringToExcel("编号\t名称\t数量", path, ref error));
+            Assert.True(export.ExportStringToExcel("编号\t名称\t数量", path, ref error));
             Assert.Equal(new[] { "编号", "名称", "数量", null }, Line(Ui.ReadSheet(path), 1, 4));
+            Assert.True(export.ExportStringToExcel("资产", path, ref error));
+            Assert.Equal("资产", Ui.Text(Ui.ReadSheet(path.Replace(".xls", "_1.xls")), 1, 1));
         }
 
         [Theory]
