@@ -483,10 +483,10 @@ namespace Valreno.Assets.Client.Tools
                 iRow = 3;
                 flag = 0;
                 // Reads data rows from row 3 down. A row whose column-A cell is null counts as
-                // blank and is skipped, and the blank-row counter only grows. The loop stops once
-                // a blank row is met while the counter is already 10, so up to 11 blank rows in
-                // total are tolerated across the sheet. Example: data in rows 3–5 and nothing
-                // after ends the read at row 16.
+                // blank and is skipped, and a data row resets the blank-row counter. The loop
+                // stops once a blank row is met while the counter is already 10, so the eleventh
+                // blank row in a row ends the data. Example: data in rows 3–5 and nothing after
+                // ends the read at row 16.
                 for (; ; )
                 {
                     iColumn = 1;
@@ -543,6 +543,7 @@ namespace Valreno.Assets.Client.Tools
                     }
                     else
                     {
+                        flag = 0;
                         dr = ds.Tables[0].NewRow(); //添加行数据
                         for (int i = 0; i < iColumnCount; i++)
                         {

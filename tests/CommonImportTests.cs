@@ -10,13 +10,17 @@ namespace Valreno.Assets.Client.Tools.Tests
     {
         private static string GoodSheet()
         {
-            return Ui.Xls("import.xls",
+            object[][] rows =
+            {
                 new object[] { "编号", "名称", "数量" },
                 new object[] { "Code", "Name", "Qty" },
                 new object[] { "B2", "乙", 2.0 },
                 new object[] { "A1", "甲", 1.0 },
                 new object[] { null, "无编号" },
-                new object[] { "C3", "丙" });
+                new object[] { "C3", "丙" }
+            };
+            // Ten blank rows in a row still do not end the data.
+            return Ui.Xls("import.xls", rows.Concat(Enumerable.Repeat(new object[0], 10)).Concat(new[] { new object[] { "D4", "丁" } }).ToArray());
         }
 
         private static string[] GridRows(DataGridView grid)
@@ -25,7 +29,7 @@ namespace Valreno.Assets.Client.Tools.Tests
                 .Select(row => string.Join(",", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.FormattedValue))).ToArray();
         }
 
-        private static readonly string[] Expected = { "A1,甲,1", "B2,乙,2", "C3,丙," };
+        private static readonly string[] Expected = { "A1,甲,1", "B2,乙,2", "C3,丙,", "D4,丁," };
 
         [Fact]
         public void DialogImportsTheSheetAndHandsTheRowsBackOnOk()
@@ -51,7 +55,7 @@ namespace Valreno.Assets.Client.Tools.Tests
                 Assert.Equal(DialogResult.OK, result);
                 Assert.Equal(Expected, shown);
                 Assert.Equal(new[] { "编号", "名称", "数量" }, headers);
-                Assert.Equal(new[] { "B2", "A1", "C3" }, dialog.DataSet_ImportResult.Tables[0].Rows.Cast<DataRow>().Select(row => row["Code"]));
+                Assert.Equal(new[] { "B2", "A1", "C3", "D4" }, dialog.DataSet_ImportResult.Tables[0].Rows.Cast<DataRow>().Select(row => row["Code"]));
             });
         }
 
@@ -80,7 +84,7 @@ namespace Valreno.Assets.Client.Tools.Tests
                     Assert.StartsWith("通用Excel导入文件格式", Assert.Single(dialogs.Messages));
                 }
                 Assert.Equal(Expected, GridRows(Ui.Get<DataGridView>(panel, "dataGridView_ImportResult")));
-                Assert.Equal(3, panel.DataSet_ImportResult.Tables[0].Rows.Count);
+                Assert.Equal(4, panel.DataSet_ImportResult.Tables[0].Rows.Count);
                 host.Close();
             });
         }
