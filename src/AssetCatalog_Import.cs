@@ -58,33 +58,33 @@ namespace Valreno.Assets.Client.Tools
             // button_StartImport_Click having already checked that the file exists and ends in
             // ".xls".
             string fn = textBox_FielPath.Text.Trim();
-            Excel.Workbooks xbs = this.m_xlsApp.Workbooks;
-            Excel.Workbook xb = null;
-            Excel.Worksheet xst = null;
+            Excel.Workbooks wbs = this.m_xlsApp.Workbooks;
+            Excel.Workbook wb = null;
+            Excel.Worksheet sht = null;
             try
             {
                 // Every optional Interop parameter is passed as Missing.Value so that Excel
                 // applies its own default for it.
-                xb = xbs.Open(fn,
+                wb = wbs.Open(fn,
                     Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                     Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                     Missing.Value, Missing.Value);
                 // A workbook without sheets returns with the table left as it was, and the finally
                 // block still closes the workbook.
-                if (xb.Worksheets.Count == 0)
+                if (wb.Worksheets.Count == 0)
                     return;
                 // Worksheets is 1-based in Excel Interop, so index 1 is the first sheet, the only
                 // one the import reads.
-                xst = xb.Worksheets[1] as Excel.Worksheet;
+                sht = wb.Worksheets[1] as Excel.Worksheet;
                 // A new import replaces the rows of the one before.
                 ds.Clear();
 
                 // Row 1 is the title row and is never read.
-                int ir0 = 2;    //第二行开始
-                int ic0 = 1;    //从第一列开始
-                bool b1 = false;
+                int iRow = 2;    //第二行开始
+                int iColumn = 1;    //从第一列开始
+                bool bHasCode = false;
                 int iNullCount = 0;    //空行计数
-                string s1 = "", s2 = "";
+                string sCodeCell = "", sCell = "";
                 string sClassID = "";     //类编号
                 string sItemID = "";      //项编号
                 string sSubItemID = "";   //目编号
@@ -93,62 +93,62 @@ namespace Valreno.Assets.Client.Tools
                 string sCatalogID = "";
                 string sCatalogName = "";
                 string sUpCatalogID = "";
-                int lLevel = 0;
+                int iLevel = 0;
                 string CatalogLevelName = "";
                 string MeasureUnit = "";
                 int YearsOfDepreciation = 0;
                 string CheckType = "";
                 string Remark = "";
-                string sLevel = "";
-                Excel.Range xr;
-                DataRow dr1 = null;
+                string sValue = "";
+                Excel.Range range;
+                DataRow dr = null;
 
                 // Counts consecutive blank rows. It is reset to zero each time a row holds a code.
                 iNullCount = 0;
                 while (true)
                 {
-                    b1 = false;
+                    bHasCode = false;
 
                     // Only the odd columns 1, 3, 5, 7 and 9 hold codes, for class, item, sub-item,
                     // section and point. The name is in the column to the right of each code.
-                    for (ic0 = 1; ic0 <= 9; ic0 += 2)
+                    for (iColumn = 1; iColumn <= 9; iColumn += 2)
                     {
                         // CommonFunction.ToString turns the column number into the column part of
                         // the cell address, and the row number is appended to it.
-                        s1 = CommonFunction.ToString(ic0) + ir0.ToString();
-                        xr = xst.get_Range(s1, Type.Missing);
-                        if (xr.Value2 != null)
+                        sCodeCell = CommonFunction.ToString(iColumn) + iRow.ToString();
+                        range = sht.get_Range(sCodeCell, Type.Missing);
+                        if (range.Value2 != null)
                         {
-                            sLevel = xr.Value2.ToString().Trim();
-                            if (sLevel.Length > 0)
+                            sValue = range.Value2.ToString().Trim();
+                            if (sValue.Length > 0)
                             {
-                                b1 = true;
+                                bHasCode = true;
                                 iNullCount = 0;
-                                sCatalogID = sLevel;
+                                sCatalogID = sValue;
                                 // Single-character codes get a leading zero, so a code of 3
                                 // becomes "03". Codes of two or more characters are kept as they
                                 // are.
                                 if (sCatalogID.Length < 2)
                                     sCatalogID = "0" + sCatalogID;
 
-                                s2 = CommonFunction.ToString(ic0 + 1) + ir0.ToString();
-                                xr = xst.get_Range(s2, Type.Missing);
-                                if (xr.Value2 != null)
+                                sCell = CommonFunction.ToString(iColumn + 1) + iRow.ToString();
+                                range = sht.get_Range(sCell, Type.Missing);
+                                if (range.Value2 != null)
                                 {
-                                    sLevel = xr.Value2.ToString().Trim();
-                                    sCatalogName = sLevel;
+                                    sValue = range.Value2.ToString().Trim();
+                                    sCatalogName = sValue;
 
                                     // Each level's ID is its parent's full ID, a dot and its own
                                     // padded code. For example, class 1, item 2 and sub-item 3
                                     // give "01", "01.02" and "01.02.03". A level's parent is
                                     // whichever higher level the sheet set most recently.
-                                    switch (ic0)
+                                    switch (iColumn)
                                     {
                                         case 1:
                                             // A class row resets every lower level, so an item
                                             // after it cannot attach to the previous class.
                                             sUpCatalogID = "";
-                                            lLevel = 1;
+                                            iLevel = 1;
                                             CatalogLevelName = "类";
                                             sClassID = sCatalogID;
                                             sItemID = "";
@@ -161,7 +161,7 @@ namespace Valreno.Assets.Client.Tools
                                             // import, and the rows already read are thrown away.
                                             if (sClassID.Length <= 0)
                                             {
-                                                MessageBox.Show("导入内容错误！\n第" + ir0.ToString() + "行为“项”，没有对应的“类”！\n请检查更改后重新导入！",
+                                                MessageBox.Show("导入内容错误！\n第" + iRow.ToString() + "行为“项”，没有对应的“类”！\n请检查更改后重新导入！",
                                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                                 // Clearing the table keeps a partial catalogue from
                                                 // reaching the tree or the save buttons, because the
@@ -170,7 +170,7 @@ namespace Valreno.Assets.Client.Tools
                                                 return;
                                             }
                                             sUpCatalogID = sClassID;
-                                            lLevel = 2;
+                                            iLevel = 2;
                                             CatalogLevelName = "项";
                                             sItemID = sClassID + "." + sCatalogID;
                                             // Starting a new item clears the deeper levels, so a
@@ -183,13 +183,13 @@ namespace Valreno.Assets.Client.Tools
                                         case 5:
                                             if (sItemID.Length <= 0)
                                             {
-                                                MessageBox.Show("导入内容错误！\n第" + ir0.ToString() + "行为“目”，没有对应的“项”！\n请检查更改后重新导入！",
+                                                MessageBox.Show("导入内容错误！\n第" + iRow.ToString() + "行为“目”，没有对应的“项”！\n请检查更改后重新导入！",
                                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                                 ds.Clear();
                                                 return;
                                             }
                                             sUpCatalogID = sItemID;
-                                            lLevel = 3;
+                                            iLevel = 3;
                                             CatalogLevelName = "目";
                                             sSubItemID = sItemID + "." + sCatalogID;
                                             sSectionID = "";
@@ -199,13 +199,13 @@ namespace Valreno.Assets.Client.Tools
                                         case 7:
                                             if (sSubItemID.Length <= 0)
                                             {
-                                                MessageBox.Show("导入内容错误！\n第" + ir0.ToString() + "行为“节”，没有对应的“目”！\n请检查更改后重新导入！",
+                                                MessageBox.Show("导入内容错误！\n第" + iRow.ToString() + "行为“节”，没有对应的“目”！\n请检查更改后重新导入！",
                                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                                 ds.Clear();
                                                 return;
                                             }
                                             sUpCatalogID = sSubItemID;
-                                            lLevel = 4;
+                                            iLevel = 4;
                                             CatalogLevelName = "节";
                                             sSectionID = sSubItemID + "." + sCatalogID;
                                             sPointID = "";
@@ -214,13 +214,13 @@ namespace Valreno.Assets.Client.Tools
                                         case 9:
                                             if (sSectionID.Length <= 0)
                                             {
-                                                MessageBox.Show("导入内容错误！\n第" + ir0.ToString() + "行为“点”，没有对应的“节”！\n请检查更改后重新导入！",
+                                                MessageBox.Show("导入内容错误！\n第" + iRow.ToString() + "行为“点”，没有对应的“节”！\n请检查更改后重新导入！",
                                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                                 ds.Clear();
                                                 return;
                                             }
                                             sUpCatalogID = sSectionID;
-                                            lLevel = 5;
+                                            iLevel = 5;
                                             CatalogLevelName = "点";
                                             // A point is the deepest level, so it clears nothing
                                             // below it.
@@ -231,24 +231,24 @@ namespace Valreno.Assets.Client.Tools
 
                                     // Columns 11 to 14 are read only for the row's single
                                     // catalogue entry and are shared by all five levels.
-                                    s2 = CommonFunction.ToString(11) + ir0.ToString();
-                                    xr = xst.get_Range(s2, Type.Missing);
-                                    if (xr.Value2 != null)
-                                        MeasureUnit = xr.Value2.ToString().Trim();
+                                    sCell = CommonFunction.ToString(11) + iRow.ToString();
+                                    range = sht.get_Range(sCell, Type.Missing);
+                                    if (range.Value2 != null)
+                                        MeasureUnit = range.Value2.ToString().Trim();
                                     else
                                         MeasureUnit = "";
 
                                     // A depreciation period that is missing or not a whole-number
                                     // string becomes 0. For example, "5" gives 5, while "5.5" or
                                     // "abc" give 0.
-                                    s2 = CommonFunction.ToString(12) + ir0.ToString();
-                                    xr = xst.get_Range(s2, Type.Missing);
-                                    if (xr.Value2 != null)
+                                    sCell = CommonFunction.ToString(12) + iRow.ToString();
+                                    range = sht.get_Range(sCell, Type.Missing);
+                                    if (range.Value2 != null)
                                     {
-                                        sLevel = xr.Value2.ToString().Trim();
+                                        sValue = range.Value2.ToString().Trim();
                                         try
                                         {
-                                            YearsOfDepreciation = Convert.ToInt32(sLevel);
+                                            YearsOfDepreciation = Convert.ToInt32(sValue);
                                         }
                                         catch
                                         {
@@ -258,25 +258,25 @@ namespace Valreno.Assets.Client.Tools
                                     else
                                         YearsOfDepreciation = 0;
 
-                                    s2 = CommonFunction.ToString(13) + ir0.ToString();
-                                    xr = xst.get_Range(s2, Type.Missing);
-                                    if (xr.Value2 != null)
-                                        CheckType = xr.Value2.ToString().Trim();
+                                    sCell = CommonFunction.ToString(13) + iRow.ToString();
+                                    range = sht.get_Range(sCell, Type.Missing);
+                                    if (range.Value2 != null)
+                                        CheckType = range.Value2.ToString().Trim();
                                     else
                                         CheckType = "";
 
-                                    s2 = CommonFunction.ToString(14) + ir0.ToString();
-                                    xr = xst.get_Range(s2, Type.Missing);
-                                    if (xr.Value2 != null)
-                                        Remark = xr.Value2.ToString().Trim();
+                                    sCell = CommonFunction.ToString(14) + iRow.ToString();
+                                    range = sht.get_Range(sCell, Type.Missing);
+                                    if (range.Value2 != null)
+                                        Remark = range.Value2.ToString().Trim();
                                     else
                                         Remark = "";
                                 }
                                 else
                                 {
                                     // A code without a name rejects the whole file, and the
-                                    // message names the name column, ic0 + 1.
-                                    MessageBox.Show("导入内容错误！\n第" + ir0.ToString() + "行第" + Convert.ToString(ic0 + 1) + "列缺少名称！\n请检查更改后重新导入！",
+                                    // message names the name column, iColumn + 1.
+                                    MessageBox.Show("导入内容错误！\n第" + iRow.ToString() + "行第" + Convert.ToString(iColumn + 1) + "列缺少名称！\n请检查更改后重新导入！",
                                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     ds.Clear();
                                     return;
@@ -287,7 +287,7 @@ namespace Valreno.Assets.Client.Tools
                             }
                         }
                     }
-                    if (!b1)
+                    if (!bHasCode)
                     {
                         // Nine blank rows only raise the count. The tenth blank row in a row ends
                         // the data, and a gap of fewer than ten blank rows is skipped over.
@@ -297,25 +297,25 @@ namespace Valreno.Assets.Client.Tools
                     }
                     else
                     {   //加入数据行
-                        dr1 = ds.Tables[0].NewRow();
+                        dr = ds.Tables[0].NewRow();
                         // The column names are upper-cased to match the names created in
                         // AssetCatalog_Import_Load and the tree list's FieldName values.
-                        dr1["CataLogID".ToUpper()] = sCatalogID;
-                        dr1["CataLogName".ToUpper()] = sCatalogName;
+                        dr["CataLogID".ToUpper()] = sCatalogID;
+                        dr["CataLogName".ToUpper()] = sCatalogName;
                         // Class rows have an empty parent ID. The tree uses this parent ID to show
                         // them at the top level.
-                        dr1["UpCatalogID".ToUpper()] = sUpCatalogID;
-                        dr1["CatalogLevel".ToUpper()] = lLevel;
-                        dr1["CatalogLevelName".ToUpper()] = CatalogLevelName;
-                        dr1["MeasureUnit".ToUpper()] = MeasureUnit;
-                        dr1["YearsOfDepreciation".ToUpper()] = YearsOfDepreciation;
-                        dr1["CheckType".ToUpper()] = CheckType;
-                        dr1["remark".ToUpper()] = Remark;
+                        dr["UpCatalogID".ToUpper()] = sUpCatalogID;
+                        dr["CatalogLevel".ToUpper()] = iLevel;
+                        dr["CatalogLevelName".ToUpper()] = CatalogLevelName;
+                        dr["MeasureUnit".ToUpper()] = MeasureUnit;
+                        dr["YearsOfDepreciation".ToUpper()] = YearsOfDepreciation;
+                        dr["CheckType".ToUpper()] = CheckType;
+                        dr["remark".ToUpper()] = Remark;
 
-                        ds.Tables[0].Rows.Add(dr1);
+                        ds.Tables[0].Rows.Add(dr);
                     }
 
-                    ir0++;  //下一行
+                    iRow++;  //下一行
                 }
             }
             catch (Exception ex)
@@ -436,11 +436,11 @@ namespace Valreno.Assets.Client.Tools
                 }
                 // ImportExcel runs through WaitingForm, and ShowDialog blocks until that form
                 // closes.
-                WaitingForm.WorkDelegate aDele = new WaitingForm.WorkDelegate(this.ImportExcel);
-                WaitingForm aForm = new WaitingForm(aDele);
-                aForm.TipText = "正在提取资产目录数据，请耐心等待......";
-                aForm.ShowDialog();
-                aForm.Dispose();
+                WaitingForm.WorkDelegate work = new WaitingForm.WorkDelegate(this.ImportExcel);
+                WaitingForm form = new WaitingForm(work);
+                form.TipText = "正在提取资产目录数据，请耐心等待......";
+                form.ShowDialog();
+                form.Dispose();
 
                 // The key and parent fields must name the upper-cased ID columns so the tree can
                 // build the class, item, sub-item, section and point hierarchy.
@@ -495,11 +495,11 @@ namespace Valreno.Assets.Client.Tools
                         "系统警告", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.Cancel)
                         return;
 
-                    WaitingForm.WorkDelegate aDele = new WaitingForm.WorkDelegate(this.SaveData);
-                    WaitingForm aForm = new WaitingForm(aDele);
-                    aForm.TipText = "正在保存资产目录数据，请耐心等待......";
-                    aForm.ShowDialog();
-                    aForm.Dispose();
+                    WaitingForm.WorkDelegate work = new WaitingForm.WorkDelegate(this.SaveData);
+                    WaitingForm form = new WaitingForm(work);
+                    form.TipText = "正在保存资产目录数据，请耐心等待......";
+                    form.ShowDialog();
+                    form.Dispose();
                 }
                 else
                     MessageBox.Show("请先导入资产目录数据！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -524,11 +524,11 @@ namespace Valreno.Assets.Client.Tools
                         "系统警告", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.Cancel)
                         return;
 
-                    WaitingForm.WorkDelegate aDele = new WaitingForm.WorkDelegate(this.SaveDataMore);
-                    WaitingForm aForm = new WaitingForm(aDele);
-                    aForm.TipText = "正在保存资产目录数据，请耐心等待......";
-                    aForm.ShowDialog();
-                    aForm.Dispose();
+                    WaitingForm.WorkDelegate work = new WaitingForm.WorkDelegate(this.SaveDataMore);
+                    WaitingForm form = new WaitingForm(work);
+                    form.TipText = "正在保存资产目录数据，请耐心等待......";
+                    form.ShowDialog();
+                    form.Dispose();
                 }
                 else
                     MessageBox.Show("请先导入资产目录数据！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
