@@ -355,14 +355,14 @@ namespace Valreno.Assets.Client.Tools
                 // from a previous file or from the template editor.
                 ds.Tables.Add("ImportResult");
 
-                int flag = 0;
+                int iNullCount = 0;//空行计数
                 bool isEnd = false;
                 DataRow dr = null;
 
                 int iRow = 1;//初始行
                 int iColumn = 1;//初始列
                 int iColumnCount = 0;//总列数
-                int iColumnCount2 = 0;//总列数
+                int iFieldNameCount = 0;//英文字段数
                 string cell_name = "";
                 string cell_value = "";
 
@@ -406,7 +406,7 @@ namespace Valreno.Assets.Client.Tools
                 }
 
                 //以下是读取第二行的英文字段名称
-                iRow = 2; iColumn = 1; iColumnCount2 = 0;
+                iRow = 2; iColumn = 1; iFieldNameCount = 0;
 
                 fieldName.Clear();
                 // Reads the field names in row 2 the same way. Each name becomes a DataColumn
@@ -451,13 +451,13 @@ namespace Valreno.Assets.Client.Tools
                         return;
                     }
 
-                    iColumnCount2++;
+                    iFieldNameCount++;
                     fieldName.Add(cell_value);
 
                     iColumn++;
                 }
 
-                if (iColumnCount2 <= 0)
+                if (iFieldNameCount <= 0)
                 {
                     MessageBox.Show("导入内容错误！\n第２行没有填写英文字段名称！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
@@ -466,7 +466,7 @@ namespace Valreno.Assets.Client.Tools
 
                 // Captions and field names are paired by position when the grid is built, so both
                 // rows must have the same number of entries.
-                if (iColumnCount2 != iColumnCount)
+                if (iFieldNameCount != iColumnCount)
                 {
                     MessageBox.Show("导入内容错误！\n第１行的中文字段与第２行的英文字段数量不等！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
@@ -474,14 +474,14 @@ namespace Valreno.Assets.Client.Tools
                     return;
                 }
 
-                for (int i=0;i< iColumnCount2;i++)
+                for (int i=0;i< iFieldNameCount;i++)
                 {
                     DataColumn dc =new DataColumn(fieldName[i]);
                     ds.Tables[0].Columns.Add(dc);
                 }
 
                 iRow = 3;
-                flag = 0;
+                iNullCount = 0;
                 // Reads data rows from row 3 down. A row whose column-A cell is null counts as
                 // blank and is skipped, and a data row resets the blank-row counter. The loop
                 // stops once a blank row is met while the counter is already 10, so the eleventh
@@ -534,16 +534,16 @@ namespace Valreno.Assets.Client.Tools
 
                     if (isEnd)
                     {
-                        if (flag >= 10)
+                        if (iNullCount >= 10)
                         {
                             break;
                         }
 
-                        flag++;
+                        iNullCount++;
                     }
                     else
                     {
-                        flag = 0;
+                        iNullCount = 0;
                         dr = ds.Tables[0].NewRow(); //添加行数据
                         for (int i = 0; i < iColumnCount; i++)
                         {
@@ -584,30 +584,30 @@ namespace Valreno.Assets.Client.Tools
             {
                 return;
             }
-            List<DataGridViewTextBoxColumn> lt = new List<DataGridViewTextBoxColumn>();
+            List<DataGridViewTextBoxColumn> gridColumns = new List<DataGridViewTextBoxColumn>();
 
             // The grid columns are built from the caption list, and each column takes its field
             // name from the same index, so the two lists must be the same length.
             for (int i = 0; i < fieldChinaName.Count; i++)
             {
-                DataGridViewTextBoxColumn col1 = new DataGridViewTextBoxColumn();
-                col1.DataPropertyName = fieldName[i];
-                col1.HeaderText = fieldChinaName[i];
-                col1.Name = "Column_" + fieldName[i];
-                lt.Add(col1);
+                DataGridViewTextBoxColumn gridColumn = new DataGridViewTextBoxColumn();
+                gridColumn.DataPropertyName = fieldName[i];
+                gridColumn.HeaderText = fieldChinaName[i];
+                gridColumn.Name = "Column_" + fieldName[i];
+                gridColumns.Add(gridColumn);
             }
 
-            if (lt.Count <= 0)
+            if (gridColumns.Count <= 0)
             {
                 return;
             }
 
-            DataGridViewTextBoxColumn[] ArryCol = new DataGridViewTextBoxColumn[fieldChinaName.Count];
+            DataGridViewTextBoxColumn[] cols = new DataGridViewTextBoxColumn[fieldChinaName.Count];
 
-            lt.CopyTo(ArryCol);
+            gridColumns.CopyTo(cols);
 
             dataGridView_ImportResult.Columns.Clear();
-            dataGridView_ImportResult.Columns.AddRange(ArryCol);
+            dataGridView_ImportResult.Columns.AddRange(cols);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Columns.Count > 0)
             {
                 // With AutoGenerateColumns off, only the columns added above appear. Table columns

@@ -108,15 +108,15 @@ namespace Valreno.Assets.Client.Tools
                 //第一次，读中文字段名
                 int workLine = 1; //当前处理的行
                 int iReadCol = 1; //当前处理的列
-                int i2ColNum = 0; //中文字段名的列数
-                int i2RowNum = 0; //英文字段名的列数
+                int iChinaNameCount = 0; //中文字段名的列数
+                int iFieldNameCount = 0; //英文字段名的列数
                 string itemText = ""; //要读取的每个单元格的值
-                string itemString = ""; //用于显示的内容
+                string cellName = ""; //单元格名称，如A1
 
                 //设置起始参数值
                 workLine = 1;
                 iReadCol = 1;
-                i2ColNum = 0;
+                iChinaNameCount = 0;
                 fieldChinaName.Clear();
 
                 //循环读取所有的中文名称
@@ -125,8 +125,8 @@ namespace Valreno.Assets.Client.Tools
                     // Cell address is the column letters from CommonFunction.ToString plus the row
                     // number, e.g. column 3 on row 1 gives the address of cell C1 if that helper
                     // maps 1 to A.
-                    itemString = CommonFunction.ToString(iReadCol) + workLine.ToString();
-                    Excel.Range range = xlSheet.get_Range(itemString, System.Type.Missing);
+                    cellName = CommonFunction.ToString(iReadCol) + workLine.ToString();
+                    Excel.Range range = xlSheet.get_Range(cellName, System.Type.Missing);
                     // A null value or a blank after trimming ends the caption row, so captions
                     // must be contiguous from column A; a gap drops every caption after it.
                     if (range.get_Value(System.Type.Missing) == null)
@@ -134,11 +134,11 @@ namespace Valreno.Assets.Client.Tools
                     itemText = range.get_Value(System.Type.Missing).ToString().Trim();
                     if (itemText.Length <= 0)
                         break;
-                    ++i2ColNum;
+                    ++iChinaNameCount;
                     fieldChinaName.Add(itemText);
                     ++iReadCol;
                 }
-                if (i2ColNum <= 0)
+                if (iChinaNameCount <= 0)
                 {
                     MessageBox.Show("导入内容错误！\n第１行没有填写中文字段名称！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     // On validation failure the table remains but its rows are cleared;
@@ -152,15 +152,15 @@ namespace Valreno.Assets.Client.Tools
                 //第二次，读英文字段名
                 workLine = 2;
                 iReadCol = 1;
-                i2RowNum = 0;
+                iFieldNameCount = 0;
                 fieldName.Clear();
                 IList<string> rowValue = new List<string>();
 
                 //循环读取所有的英文名称
                 while (true)
                 {
-                    itemString = CommonFunction.ToString(iReadCol) + workLine.ToString();
-                    Excel.Range range = xlSheet.get_Range(itemString, System.Type.Missing);
+                    cellName = CommonFunction.ToString(iReadCol) + workLine.ToString();
+                    Excel.Range range = xlSheet.get_Range(cellName, System.Type.Missing);
                     if (range.get_Value(System.Type.Missing) == null)
                         break;
                     itemText = range.get_Value(System.Type.Missing).ToString().Trim();
@@ -185,11 +185,11 @@ namespace Valreno.Assets.Client.Tools
                         fieldName.Clear();
                         return;
                     }
-                    ++i2RowNum;
+                    ++iFieldNameCount;
                     fieldName.Add(itemText);
                     ++iReadCol;
                 }
-                if (i2RowNum <= 0)
+                if (iFieldNameCount <= 0)
                 {
                     MessageBox.Show("导入内容错误！\n第２行没有填写英文字段名称！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
@@ -197,7 +197,7 @@ namespace Valreno.Assets.Client.Tools
                 }
                 // Captions and field names are paired by index when the grid is built, so the two
                 // header rows must have the same count.
-                if (i2RowNum != i2ColNum)
+                if (iFieldNameCount != iChinaNameCount)
                 {
                     MessageBox.Show("导入内容错误！\n第１行的中文字段与第２行的英文字段数量不等！\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     ds.Clear();
@@ -207,7 +207,7 @@ namespace Valreno.Assets.Client.Tools
 
                 //====================================================
                 //填充数据列
-                for (int i = 0; i < i2RowNum; ++i)
+                for (int i = 0; i < iFieldNameCount; ++i)
                 {
                     //填充默认的数据列
                     DataColumn col = new DataColumn(fieldName[i]); //生成列对象
@@ -227,8 +227,8 @@ namespace Valreno.Assets.Client.Tools
                     rowValue.Clear();
                     while (true)
                     {
-                        itemString = CommonFunction.ToString(iReadCol) + workLine.ToString();
-                        Excel.Range range = xlSheet.get_Range(itemString, System.Type.Missing);
+                        cellName = CommonFunction.ToString(iReadCol) + workLine.ToString();
+                        Excel.Range range = xlSheet.get_Range(cellName, System.Type.Missing);
                         if (range.get_Value(System.Type.Missing) == null)
                         {
                             // An empty column A marks the whole row as skipped, while empty cells
@@ -251,7 +251,7 @@ namespace Valreno.Assets.Client.Tools
                         ++iReadCol;
                         // Only as many columns as there are field names are read, so cells to the
                         // right of the header width are ignored.
-                        if (iReadCol > i2RowNum)
+                        if (iReadCol > iFieldNameCount)
                             break;
                     }
                     if (isEnd)
@@ -268,10 +268,10 @@ namespace Valreno.Assets.Client.Tools
                     {
                         nReadNullCount = 0;
                         drow = ds.Tables[0].NewRow();
-                        for (int i = 0; i < i2RowNum; ++i)
+                        for (int i = 0; i < iFieldNameCount; ++i)
                         {
-                            // rowValue always holds exactly i2RowNum entries here, because the
-                            // inner loop stops only at the column limit or on an empty column A.
+                            // rowValue always holds exactly iFieldNameCount entries here, because
+                            // the inner loop stops only at the column limit or on an empty column A.
                             drow[fieldName[i]] = rowValue[i];
                         }
                         ds.Tables[0].Rows.Add(drow);
@@ -311,22 +311,22 @@ namespace Valreno.Assets.Client.Tools
                 return;
 
             //根据数据库表生成字段
-            List<DataGridViewTextBoxColumn> codeTypePropertyColumns = new List<DataGridViewTextBoxColumn>();
+            List<DataGridViewTextBoxColumn> gridColumns = new List<DataGridViewTextBoxColumn>();
             for (int i = 0; i < fieldChinaName.Count; i++)
             {
-                DataGridViewTextBoxColumn dtgcProperty = new DataGridViewTextBoxColumn();
-                dtgcProperty.DataPropertyName = fieldName[i]; //字段名
-                dtgcProperty.HeaderText = fieldChinaName[i]; //字段汉语名 
-                dtgcProperty.Name = ("Column_" + fieldName[i]); //自定义
-                codeTypePropertyColumns.Add(dtgcProperty);
+                DataGridViewTextBoxColumn gridColumn = new DataGridViewTextBoxColumn();
+                gridColumn.DataPropertyName = fieldName[i]; //字段名
+                gridColumn.HeaderText = fieldChinaName[i]; //字段汉语名 
+                gridColumn.Name = ("Column_" + fieldName[i]); //自定义
+                gridColumns.Add(gridColumn);
             }
 
-            if (codeTypePropertyColumns.Count <= 0)
+            if (gridColumns.Count <= 0)
                 return;
             // Columns are copied into an array sized by the caption count because AddRange takes
             // an array.
             DataGridViewTextBoxColumn[] cols = new DataGridViewTextBoxColumn[fieldChinaName.Count];
-            codeTypePropertyColumns.CopyTo(cols);
+            gridColumns.CopyTo(cols);
 
             //清除列
             this.dataGridView_ImportResult.Columns.Clear();
