@@ -205,13 +205,12 @@ namespace Valreno.Assets.Client.Tools
                 comboBox_OpType.Enabled = true;
                 foreach (object obj in Enum.GetValues(typeof(ImportTempletType)))
                 {
-                    ImportTempletType opType_ = (ImportTempletType)(Convert.ToInt32(obj));
                     // "None" and "其他业务" are left out because neither has a template to show.
                     if (obj.ToString() == "None" || obj.ToString() == "其他业务")
                     {
                         continue;
                     }
-                    comboBox_OpType.Items.Add(new ControlItem(Convert.ToInt32(opType_), obj.ToString()));
+                    comboBox_OpType.Items.Add(new ControlItem(Convert.ToInt32(obj), obj.ToString()));
                 }
             }
             else
@@ -232,8 +231,8 @@ namespace Valreno.Assets.Client.Tools
         }
         void Init_Excel_Do()
         {
-            WaitingForm.WorkDelegate aa = new WaitingForm.WorkDelegate(Init_Excel);
-            WaitingForm wf = new WaitingForm(aa);
+            WaitingForm.WorkDelegate work = new WaitingForm.WorkDelegate(Init_Excel);
+            WaitingForm wf = new WaitingForm(work);
             wf.TipText = "正在装载模板数据，请稍候......";
             wf.ShowDialog();
          
@@ -271,14 +270,14 @@ namespace Valreno.Assets.Client.Tools
                 // columns whose IsLocked is not "1", so the header rows always stay protected.
                 m_sheet.Cells.Locked = true;
                 ds_Fields.Tables[0].DefaultView.Sort = "Order asc";
-                int i = 1;
-                int j = i + 1;
+                int captionRow = 1;
+                int fieldNameRow = captionRow + 1;
                 int k = 1;
                 foreach (DataRowView view in ds_Fields.Tables[0].DefaultView)
                 {
                     DataRow row = view.Row;
                     //中文字段
-                    range1 = (m_sheet.Cells[i, k] as Excel.Range);
+                    range1 = (m_sheet.Cells[captionRow, k] as Excel.Range);
                     range1.Value2 = row["ChineseFieldName"].ToString();
                     // The sheet is unprotected again before each formatting change. A Change event
                     // fired by the value write above re-protects the sheet whenever stopEvent is
@@ -286,7 +285,7 @@ namespace Valreno.Assets.Client.Tools
                     m_sheet.Unprotect("123");
                     range1.Font.Bold = 1;
                     //英文字段
-                    range1 = (m_sheet.Cells[j, k] as Excel.Range);
+                    range1 = (m_sheet.Cells[fieldNameRow, k] as Excel.Range);
                     range1.Value2 = row["EnglishFieldName"].ToString();
                     // Only columns with IsLocked other than "1" are unlocked. A null or missing
                     // flag therefore leaves the column editable.
@@ -353,7 +352,7 @@ namespace Valreno.Assets.Client.Tools
                 int RowCount = 0;
                 Excel.Range range1 = null;
                 int nrow = 3;//从第三行开始取数据
-                int emptycount = 0, emptyrowsel = 0;
+                int emptycount = 0, lastEmptyRow = 0;
                 //空记录固定10行
                 while (true)
                 {
@@ -365,11 +364,11 @@ namespace Valreno.Assets.Client.Tools
                         // A blank row counts toward the run only when it directly follows the
                         // previous blank row. Otherwise the run restarts at 1, so scattered blank
                         // rows inside the data do not end the scan.
-                        if (emptyrowsel == nrow - 1)
+                        if (lastEmptyRow == nrow - 1)
                             emptycount++;
                         else
                             emptycount = 1;
-                        emptyrowsel = nrow;
+                        lastEmptyRow = nrow;
                     }
                     else
                         emptycount = 0;
@@ -395,12 +394,12 @@ namespace Valreno.Assets.Client.Tools
                 }
                 //已空十行为结束判断条件
                 range1 = m_sheet.get_Range("A3", CommonFunction.ToString(ds_Fields.Tables[0].Rows.Count) + RowCount.ToString());
-                Array anyobj = (Array)range1.Value;
+                Array values = (Array)range1.Value;
                 for (int i = 1; i <= RowCount - 2; i++)
                 {
                     // Rows whose first column is blank are skipped. Column A therefore acts as the
                     // key for a record: a row with values only in later columns is not imported.
-                    if (anyobj.GetValue(i, 1) == null || anyobj.GetValue(i, 1).ToString().Length <= 0)
+                    if (values.GetValue(i, 1) == null || values.GetValue(i, 1).ToString().Length <= 0)
                         continue;
                     int k = 1;
                     DataRow dr = ds_ImportData.Tables[0].NewRow();
@@ -410,42 +409,42 @@ namespace Valreno.Assets.Client.Tools
                     foreach (DataRowView drv_key in ds_Fields.Tables[0].DefaultView)
                     {
                         DataRow dr_key = drv_key.Row;
-                        string value1 = "";
+                        string value = "";
                         // Empty cells get a default for their DataType so the caller can parse
                         // every value. Numbers get "0" and dates get "1900-1-1". Any other type,
                         // including unknown ones, gets an empty string.
-                        if (anyobj.GetValue(i, k) == null)
+                        if (values.GetValue(i, k) == null)
                         {
                             switch (dr_key["DataType"].ToString())
                             {
                                 case "System.Int16":
-                                    value1 = "0";
+                                    value = "0";
                                     break;
                                 case "System.Int32":
-                                    value1 = "0";
+                                    value = "0";
                                     break;
                                 case "System.Double":
-                                    value1 = "0";
+                                    value = "0";
                                     break;
                                 case "System.Decimal":
-                                    value1 = "0";
+                                    value = "0";
                                     break;
                                 case "System.DateTime":
-                                    value1 = "1900-1-1";
+                                    value = "1900-1-1";
                                     break;
                                 default:
-                                    value1 = "";
+                                    value = "";
                                     break;
                             }                        
                         }
                         else
                         {
-                            value1 = anyobj.GetValue(i, k).ToString();
+                            value = values.GetValue(i, k).ToString();
                         }
                         k++;
                         // The value is stored by EnglishFieldName. This matches the DataColumn
                         // names that Init_Excel added in the same order.
-                        dr[dr_key["EnglishFieldName"].ToString()] = value1;
+                        dr[dr_key["EnglishFieldName"].ToString()] = value;
                     }
                     ds_ImportData.Tables[0].Rows.Add(dr);
                 }
@@ -518,8 +517,8 @@ namespace Valreno.Assets.Client.Tools
             timer1.Enabled = false;
             try
             {
-                WaitingForm.WorkDelegate aa = new WaitingForm.WorkDelegate(InitForm_Do);
-                WaitingForm wf = new WaitingForm(aa);
+                WaitingForm.WorkDelegate work = new WaitingForm.WorkDelegate(InitForm_Do);
+                WaitingForm wf = new WaitingForm(work);
                 wf.TipText = "正在初始化界面，请稍候......";
                 wf.ShowDialog();
             }
