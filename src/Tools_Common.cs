@@ -205,11 +205,11 @@ namespace Valreno.Assets.Client.Tools
                 // and sets the End flag once all data is fetched. The table must contain exactly
                 // one IsWriteExcel column, because every array and range below is sized to
                 // Columns.Count - 1.
-                Excel.Range range = default(Excel.Range);
+                Excel.Range range = null;
                 // One less than the column count, which matches the number of data columns once
                 // IsWriteExcel is left out. It is used to build the end cell of the merged title
                 // in row 1.
-                int xj = Export_DataSet_ProjectNewView_Asset.Tables[0].Columns.Count - 1;
+                int dataColumnCount = Export_DataSet_ProjectNewView_Asset.Tables[0].Columns.Count - 1;
                 try
                 {
                     // Excel is started only on the first call of an export. Later calls reuse the
@@ -282,8 +282,9 @@ namespace Valreno.Assets.Client.Tools
                         range.Value2 = "工程交资数据查询" + "\r\n" + "实物清单";
 
                         // The title cell is merged across the row-1 range that ends at the cell
-                        // built from xj, and the formatting is applied to the merged range.
-                        range = Export_Excel_ProjectNewView_Asset.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        // built from dataColumnCount, and the formatting is applied to the merged
+                        // range.
+                        range = Export_Excel_ProjectNewView_Asset.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
 
                         range.HorizontalAlignment = Excel.Constants.xlCenter;
@@ -296,7 +297,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // Display names come from this column list. A column it does not know
                         // keeps its raw column name as the heading.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         // The heading order follows the table's column order with IsWriteExcel
@@ -311,7 +312,7 @@ namespace Valreno.Assets.Client.Tools
 
                             // IsExist_Column fills strHead through ref when it finds the column.
                             // The empty branch keeps that value.
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -322,7 +323,7 @@ namespace Valreno.Assets.Client.Tools
 
                             // colIndex is incremented only for written columns, so the headings
                             // sit in contiguous columns starting at A.
-                            range = Export_Excel_ProjectNewView_Asset.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_ProjectNewView_Asset.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
@@ -535,8 +536,8 @@ namespace Valreno.Assets.Client.Tools
                 // Export_WriteExcel_ProjectNewView_Card works the same way as the asset version,
                 // but it matches rows by PrecardID. The table must contain exactly one
                 // IsWriteExcel column, because arrays and ranges use Columns.Count - 1.
-                Excel.Range range = default(Excel.Range);
-                int xj = Export_DataSet_ProjectNewView_Card.Tables[0].Columns.Count - 1;
+                Excel.Range range = null;
+                int dataColumnCount = Export_DataSet_ProjectNewView_Card.Tables[0].Columns.Count - 1;
                 try
                 {
                     // The application is created once per export and then reused. Each numbered
@@ -590,7 +591,7 @@ namespace Valreno.Assets.Client.Tools
                         range = Export_Excel_ProjectNewView_Card.Cells[1, 1] as Excel.Range;
                         range.Value2 = "工程交资数据查询" + "\r\n" + "卡片清单";
                                                                         
-                        range = Export_Excel_ProjectNewView_Card.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        range = Export_Excel_ProjectNewView_Card.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
                       
 
@@ -604,7 +605,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // The headings use the same column list as the asset exports. Names it
                         // does not find fall back to the raw column name.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         foreach (DataColumn col in Export_DataSet_ProjectNewView_Card.Tables[0].Columns)
@@ -614,7 +615,7 @@ namespace Valreno.Assets.Client.Tools
 
                             string strHead = "";//维表列名
 
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -623,7 +624,7 @@ namespace Valreno.Assets.Client.Tools
                                 strHead = col.ColumnName;
                             }
 
-                            range = Export_Excel_ProjectNewView_Card.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_ProjectNewView_Card.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
@@ -807,8 +808,8 @@ namespace Valreno.Assets.Client.Tools
                 // Export_WriteExcel_AccountBoth_Asset follows the same step-per-call scheme as the
                 // project asset export. Rows are matched back by AssetID. The table needs exactly
                 // one IsWriteExcel column, because widths are Columns.Count - 1.
-                Excel.Range range = default(Excel.Range);
-                int xj = Export_DataSet_AccountBoth_Asset.Tables[0].Columns.Count - 1;
+                Excel.Range range = null;
+                int dataColumnCount = Export_DataSet_AccountBoth_Asset.Tables[0].Columns.Count - 1;
                 try
                 {
                     // One Excel instance serves every file of this export. The workbook is saved
@@ -862,7 +863,7 @@ namespace Valreno.Assets.Client.Tools
                         range = Export_Excel_AccountBoth_Asset.Cells[1, 1] as Excel.Range;
                         range.Value2 = "实物台账数据查询" + "\r\n" + "实物清单";
 
-                        range = Export_Excel_AccountBoth_Asset.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        range = Export_Excel_AccountBoth_Asset.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
 
                         range.HorizontalAlignment = Excel.Constants.xlCenter;
@@ -875,7 +876,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // The headings are looked up in the same column list as the project
                         // exports, with the raw column name as the fallback.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         foreach (DataColumn col in Export_DataSet_AccountBoth_Asset.Tables[0].Columns)
@@ -885,7 +886,7 @@ namespace Valreno.Assets.Client.Tools
 
                             string strHead = "";//维表列名
 
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -894,7 +895,7 @@ namespace Valreno.Assets.Client.Tools
                                 strHead = col.ColumnName;
                             }
 
-                            range = Export_Excel_AccountBoth_Asset.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_AccountBoth_Asset.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
@@ -1080,8 +1081,8 @@ namespace Valreno.Assets.Client.Tools
                 // Export_WriteExcel_AccountBoth_Card follows the same step-per-call scheme as the
                 // other exports. Rows are matched back by PreCardID. The table must hold exactly
                 // one IsWriteExcel column.
-                Excel.Range range = default(Excel.Range);
-                int xj = Export_DataSet_AccountBoth_Card.Tables[0].Columns.Count - 1;
+                Excel.Range range = null;
+                int dataColumnCount = Export_DataSet_AccountBoth_Card.Tables[0].Columns.Count - 1;
                 try
                 {
                     // Excel is created on the first call only. Later files reuse its workbook
@@ -1134,7 +1135,7 @@ namespace Valreno.Assets.Client.Tools
                         range = Export_Excel_AccountBoth_Card.Cells[1, 1] as Excel.Range;
                         range.Value2 = "卡片台账数据查询" + "\r\n" + "卡片清单";
 
-                        range = Export_Excel_AccountBoth_Card.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        range = Export_Excel_AccountBoth_Card.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
                        
                         range.HorizontalAlignment = Excel.Constants.xlCenter;
@@ -1147,7 +1148,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // The heading names come from the shared column list, with the raw column
                         // name used when a column is not found.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         foreach (DataColumn col in Export_DataSet_AccountBoth_Card.Tables[0].Columns)
@@ -1157,7 +1158,7 @@ namespace Valreno.Assets.Client.Tools
 
                             string strHead = "";//维表列名
 
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -1166,7 +1167,7 @@ namespace Valreno.Assets.Client.Tools
                                 strHead = col.ColumnName;
                             }
 
-                            range = Export_Excel_AccountBoth_Card.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_AccountBoth_Card.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
@@ -1349,8 +1350,8 @@ namespace Valreno.Assets.Client.Tools
                 // Export_WriteExcel_Account_Asset uses the same step-per-call export with its own
                 // static fields. Rows are matched by AssetID, and the table must contain exactly
                 // one IsWriteExcel column.
-                Excel.Range range = default(Excel.Range);
-                int xj = Export_DataSet_Account_Asset.Tables[0].Columns.Count - 1;
+                Excel.Range range = null;
+                int dataColumnCount = Export_DataSet_Account_Asset.Tables[0].Columns.Count - 1;
                 try
                 {
                     // The Excel instance lives across calls until the close method sets it back to
@@ -1403,7 +1404,7 @@ namespace Valreno.Assets.Client.Tools
                         range = Export_Excel_Account_Asset.Cells[1, 1] as Excel.Range;
                         range.Value2 = "实物台账数据查询" + "\r\n" + "实物清单";
 
-                        range = Export_Excel_Account_Asset.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        range = Export_Excel_Account_Asset.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
 
                         range.HorizontalAlignment = Excel.Constants.xlCenter;
@@ -1416,7 +1417,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // Headings are looked up in the shared column list, and unknown columns
                         // keep their own names.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         foreach (DataColumn col in Export_DataSet_Account_Asset.Tables[0].Columns)
@@ -1426,7 +1427,7 @@ namespace Valreno.Assets.Client.Tools
 
                             string strHead = "";//维表列名
 
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -1435,7 +1436,7 @@ namespace Valreno.Assets.Client.Tools
                                 strHead = col.ColumnName;
                             }
 
-                            range = Export_Excel_Account_Asset.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_Account_Asset.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
@@ -1616,8 +1617,8 @@ namespace Valreno.Assets.Client.Tools
             {
                 // Export_WriteExcel_Account_Card uses the same step-per-call export with matching
                 // by PreCardID. The table must contain exactly one IsWriteExcel column.
-                Excel.Range range = default(Excel.Range);
-                int xj = Export_DataSet_Account_Card.Tables[0].Columns.Count - 1;
+                Excel.Range range = null;
+                int dataColumnCount = Export_DataSet_Account_Card.Tables[0].Columns.Count - 1;
                 try
                 {
                     // One Excel instance is kept for the whole export. Files are produced by
@@ -1670,7 +1671,7 @@ namespace Valreno.Assets.Client.Tools
                         range = Export_Excel_Account_Card.Cells[1, 1] as Excel.Range;
                         range.Value2 = "卡片台账数据查询" + "\r\n" + "卡片清单";
 
-                        range = Export_Excel_Account_Card.get_Range("A1", CommonFunction.ToString(xj) + "1");
+                        range = Export_Excel_Account_Card.get_Range("A1", CommonFunction.ToString(dataColumnCount) + "1");
                         range.Merge(Type.Missing);
 
                         range.HorizontalAlignment = Excel.Constants.xlCenter;
@@ -1683,7 +1684,7 @@ namespace Valreno.Assets.Client.Tools
 
                         // Headings come from the shared column list, with the raw column name as
                         // the fallback.
-                        List<SunwaysDataCol> soucresCols = CommonVaribale.AssetDataCols_ProjectNew;
+                        List<SunwaysDataCol> sourceCols = CommonVaribale.AssetDataCols_ProjectNew;
 
                         int colIndex = 1;
                         foreach (DataColumn col in Export_DataSet_Account_Card.Tables[0].Columns)
@@ -1693,7 +1694,7 @@ namespace Valreno.Assets.Client.Tools
 
                             string strHead = "";//维表列名
 
-                            if (CommonVaribale.IsExist_Column(soucresCols, col.ColumnName, ref strHead))
+                            if (CommonVaribale.IsExist_Column(sourceCols, col.ColumnName, ref strHead))
                             {
 
                             }
@@ -1702,7 +1703,7 @@ namespace Valreno.Assets.Client.Tools
                                 strHead = col.ColumnName;
                             }
 
-                            range = Export_Excel_Account_Card.Cells[2, (colIndex)++] as Excel.Range;
+                            range = Export_Excel_Account_Card.Cells[2, colIndex++] as Excel.Range;
                             range.Value2 = strHead;
 
                             range.Font.Bold = 1;
