@@ -218,10 +218,10 @@ namespace Valreno.Assets.Client.Tools
             ExportAll_FileIndex++;
             // The name is cut at the last ".xls", so "a.xlsx" becomes "a.xls". A name starting
             // with ".xls" (position 0) is not cut and gets ".xls" appended.
-            int rownum = filename.LastIndexOf(".xls");
-            if (rownum > 0)
+            int extIndex = filename.LastIndexOf(".xls");
+            if (extIndex > 0)
             {
-                string iname = filename.Substring(0, rownum);
+                string iname = filename.Substring(0, extIndex);
                 return iname + indexstr + ".xls";
             }
             else

@@ -18,7 +18,7 @@ namespace Excel
 
     public enum XlSaveAsAccessMode { xlNoChange }
 
-    public enum XlBordersIndex { xlDiagonalDown, xlDiagonalUp, xlEdgeLeft, xlEdgeTop, xlEdgeBottom, xlEdgeRight, xlInsideVertical, xlInsideHorizontal }
+    public enum XlBordersIndex { xlEdgeLeft, xlEdgeTop, xlEdgeBottom, xlEdgeRight, xlInsideVertical, xlInsideHorizontal }
 
     public enum Constants { xlCenter }
 
